@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class Pointer : MonoBehaviour {
+
+	Transform _transform;
+	
+	void Awake () {
+		_transform = GetComponent<Transform>();
+	}
+	
+	
+	
+	void Update () {
+		Quaternion tempRotation = _transform.localRotation;
+		Vector3 rotationVecor = tempRotation.eulerAngles;
+		// Pedal 0 to 1 turns the pointer 0 to 45 degrees.
+		rotationVecor.z = Mathf.Lerp(0,45f,Pedal.value);
+		tempRotation.eulerAngles = rotationVecor;
+		_transform.localRotation = tempRotation;
+	}
+}
