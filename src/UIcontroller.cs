@@ -435,6 +435,10 @@ public class UIcontroller : MonoBehaviour {
 		}
 	}
 	
+	private void DisableLoadingIndicator() {
+		this.loadingIndicator.SetActive(false);
+	}
+
 	private void DisableRecordPanel() {
 		this.recordPanel.SetActive(false);
 
