@@ -36,7 +36,7 @@ namespace UnityEngine
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-			GameObject copy = Clone((GameObject)original, null);
+			GameObject copy = (GameObject)Instantiate(original);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			return copy;

@@ -136,6 +136,7 @@ public class RuleTests {
 		Play.Start();
 		Play.Hold(0.1f);
 		Assert.Equal(1f, AudioListener.volume);
-		Assert.Equal(Play.Root.GetComponentInChildren<AudioButton>().onSprite, Play.Root.GetComponentInChildren<AudioButton>().GetComponent<Image>().sprite);
+		AudioButton button = Play.Root.GetComponentInChildren<AudioButton>();
+		Assert.Equal(button.onSprite, button.GetComponent<Image>().sprite);
 	}
 }
