@@ -69,7 +69,7 @@ public static class Scenes {
 			wheel.AddComponent<Rigidbody2D>();
 			wheel.AddComponent<VelocityReset>();
 		}
-		Make<MassCenter>("MassCenter", car.transform).transform.localPosition = new Vector3(0.1f, 0f, -0.2f);
+		Make<MassCenter>("MassCenter", car.transform).transform.localPosition = new Vector3(0.1f, -0.2f, 0f);
 		game.playerCar = car;
 		game.noEntryZone = Make("NoEntryZone", root.transform);
 		At(Make<ParallaxBG>("Sky", root.transform).gameObject, 0f, 3f);

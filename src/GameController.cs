@@ -307,9 +307,9 @@ public class GameController : MonoBehaviour
 		Camera.main.GetComponent<CameraFollow>().enabled = false;
 
 		if (DistanceTraveled >= diamondLimit) {
-			// Each 1000 m above the diamond limit selects a separate key; 5000 to 5999 m gives
-			// index 0, while 4000 to 4999 m gives -1.
-			int keyIndex = (int)((DistanceTraveled-diamondLimit-(int)diamondLimitAddition)/(int)diamondLimitAddition);
+			// Each 1000 m above the diamond limit selects a separate key; 4000 to 4999 m gives
+			// index 0, and 5000 to 5999 m gives 1.
+			int keyIndex = (int)((DistanceTraveled-diamondLimit)/(int)diamondLimitAddition);
 			if (PlayerPrefs.GetInt("Got Diamond"+keyIndex)!=1)	//diamond medal
 				PlayerPrefs.SetInt("Got Diamond"+keyIndex,1);
 			Application.ExternalCall("kongregate.stats.submit","Diamond",1);

@@ -203,6 +203,15 @@ public class JobTests {
 		Assert.True(ui.recordPanel.activeSelf);
 		Play.Hold(0.2f);
 		Assert.False(ui.recordPanel.activeSelf);
+
+		// A run that ends at 5500 m earns the key of the second thousand above the diamond limit.
+		Play.Start();
+		Play.Drive();
+		Play.Until(() => GameController.TimeLeft < 0.1f);
+		Play.Car.transform.position = new Vector3(5500f / 8f, Play.Car.transform.position.y, 0f);
+		Play.Until(() => Play.State == GameState.Score);
+		Assert.Equal(1, PlayerPrefs.GetInt("Got Diamond1"));
+		Assert.False(PlayerPrefs.HasKey("Got Diamond0"));
 	}
 
 	[Fact]
