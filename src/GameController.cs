@@ -239,7 +239,7 @@ public class GameController : MonoBehaviour
 
 		// Scales the orthographic size by screen height over width against a 2:3 reference; on a
 		// 3:2 screen the size is unchanged.
-		Camera.main.orthographicSize = (Camera.main.orthographicSize/referenceAspect) * (Camera.main.GetScreenHeight()/Camera.main.GetScreenWidth());
+		Camera.main.orthographicSize = (Camera.main.orthographicSize/referenceAspect) * (Camera.main.pixelHeight/Camera.main.pixelWidth);
 		
 	}
 

@@ -165,8 +165,9 @@ namespace UnityEngine
 			}
 		}
 
-		public float GetScreenWidth() { return Screen.width; }
-		public float GetScreenHeight() { return Screen.height; }
+		/// <summary>The camera fills the screen.</summary>
+		public float pixelWidth { get { return Screen.width; } }
+		public float pixelHeight { get { return Screen.height; } }
 
 		/// <summary>Orthographic: the camera's view of 2 x orthographicSize in height fills the screen.</summary>
 		public Vector3 WorldToScreenPoint(Vector3 position) {
