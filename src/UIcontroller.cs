@@ -252,18 +252,18 @@ public class UIcontroller : MonoBehaviour {
 		bool enabled = true;
 		Sprite sprite = null;
 		// Medal tiers step every 1000: bronze from 1000 up to diamond from 4000.
-		if (medalValue >= 4000) {
+		if (medalValue >= GameController.diamondLimit) {
 			sprite = this.diamond;
 			// 4000 to 4999 gives 1 with no multiplier; 6500 gives 3, shown as "x3".
-			int diamonds = (int)(medalValue - 4000 + 1000) / 1000;
+			int diamonds = (int)((medalValue - GameController.diamondLimit + GameController.diamondLimitAddition) / GameController.diamondLimitAddition);
 			if (diamonds > 1) { // Show multipliers
 				text = "x" + diamonds;
 			}
-		} else if (medalValue >= 3000) {
+		} else if (medalValue >= GameController.goldLimit) {
 			sprite = this.gold;
-		} else if (medalValue >= 2000) {
+		} else if (medalValue >= GameController.silverLimit) {
 			sprite = this.silver;
-		} else if (medalValue >= 1000) {
+		} else if (medalValue >= GameController.bronzeLimit) {
 			sprite = this.bronze;
 		} else {
 			enabled = false;
@@ -300,10 +300,10 @@ public class UIcontroller : MonoBehaviour {
 	}
 
 	void UpdateLineSegment(int recordDistanceInt) {
-		float beginPoint = (float)0;
+		float beginPoint = 0;
 		// Integer division runs first: a record of 2350 gives 2000 + 1000 = 3000, the next medal
 		// threshold.
-		float endPoint = Mathf.FloorToInt((float)(recordDistanceInt/1000))*1000 + 1000;
+		float endPoint = Mathf.FloorToInt(recordDistanceInt/1000)*1000 + 1000;
 		UpdateMedals("nextMedal", (int)endPoint);
 
 		Vector3 scorePos = this.scoreDistance2.transform.parent.position;
@@ -427,10 +427,10 @@ public class UIcontroller : MonoBehaviour {
 		o.GetComponent<RectTransform>().sizeDelta = Vector2.zero;
 		o.GetComponent<RectTransform>().localScale = Vector2.one;
 		if (positive) {
-			o.GetComponentInChildren<Text>().text = "+" + loadingIndicatorTimeout;
+			o.GetComponentInChildren<Text>().text = "+" + GameController.cpTimeAddition;
 			o.GetComponentInChildren<Text>().color = pointsPlusColor;
 		} else {
-			o.GetComponentInChildren<Text>().text = "-" + 1f;
+			o.GetComponentInChildren<Text>().text = "-" + GameController.resetPenalty;
 			o.GetComponentInChildren<Text>().color = pointsMinusColor;
 		}
 	}
