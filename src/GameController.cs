@@ -142,9 +142,9 @@ public class GameController : MonoBehaviour
 
 		// Every child body is stopped, so wheels keep no spin or velocity from the last run.
 		Rigidbody2D[] rigidBodies = playerCar.gameObject.GetComponentsInChildren<Rigidbody2D>();
-		foreach (Rigidbody2D rigidB in rigidBodies) {
-			rigidB.velocity = Vector3.zero;
-			rigidB.angularVelocity = 0;
+		foreach (Rigidbody2D body in rigidBodies) {
+			body.velocity = Vector3.zero;
+			body.angularVelocity = 0;
 		}
 		playerCar.GetComponent<Car>().GameOver();
 
@@ -289,10 +289,10 @@ public class GameController : MonoBehaviour
 	{
 		Invoke("ShowScore",2f);
 		// Runs per minute of play: after 30 s this is 2.
-		float gameTime = 60.0f/(Time.time - startTime);
+		float runsPerMinute = 60.0f/(Time.time - startTime);
 		// Metres times runs per minute times 60 gives metres per hour, divided by 1000 for km/h;
 		// 500 m in 30 s gives 60.
-		AvgSpeed = (int)(DistanceTraveled*gameTime*60.0f/1000.0f);
+		AvgSpeed = (int)(DistanceTraveled*runsPerMinute*60.0f/1000.0f);
 		UpdateRecords();
 
 		playerCar.GetComponent<Car>().GameOver();
@@ -309,7 +309,7 @@ public class GameController : MonoBehaviour
 		if (DistanceTraveled >= diamondLimit) {
 			// Each 1000 m above the diamond limit selects a separate key; 4000 to 4999 m gives
 			// index 0, and 5000 to 5999 m gives 1.
-			int keyIndex = (int)((DistanceTraveled-diamondLimit)/(int)diamondLimitAddition);
+			int keyIndex = (int)((DistanceTraveled-diamondLimit)/diamondLimitAddition);
 			if (PlayerPrefs.GetInt("Got Diamond"+keyIndex)!=1)	//diamond medal
 				PlayerPrefs.SetInt("Got Diamond"+keyIndex,1);
 			Application.ExternalCall("kongregate.stats.submit","Diamond",1);
@@ -403,13 +403,13 @@ public class GameController : MonoBehaviour
 				previousCarPosX = playerCar.transform.position.x * carSizeCompensation;
 			} else {
 				// Fixed steps per minute; with a 0.02 s step this is 3000.
-				float secondInMinute = 60.0f / Time.deltaTime;		// used to calculate KM/h
+				float stepsPerMinute = 60.0f / Time.deltaTime;		// used to calculate KM/h
 				//calculate speed
 				float distance = playerCar.transform.position.x* carSizeCompensation - previousCarPosX;	// travelled this fixed update
 				previousCarPosX = playerCar.transform.position.x * carSizeCompensation;	// current position for next iteration
 				// Distance per step times steps per hour, in thousands: 0.1 per 0.02 s step gives
 				// 18 km/h.
-				float speed = (distance * secondInMinute * 60.0f) / 1000.0f;			// km/h
+				float speed = (distance * stepsPerMinute * 60.0f) / 1000.0f;			// km/h
 				// Moving backwards counts as zero rather than negative speed.
 				speed = Mathf.Max(0,speed);
 				//give KM achievements
@@ -449,7 +449,7 @@ public class GameController : MonoBehaviour
 		key = "Record Speed";
 		if (PlayerPrefs.GetInt(key) < Highspeed) {
 			BroadcastMessage("OnNewSpeedRecord");
-			PlayerPrefs.SetInt(key,(int)Highspeed);
+			PlayerPrefs.SetInt(key,Highspeed);
 			RecordSpeed = true;
 		}
 
@@ -531,13 +531,12 @@ public class GameController : MonoBehaviour
 	public GameObject noEntryZone;
 	void CheckCheckPoint()
 	{
-		float tempY = lastPosY;
 		// checkpointTimer builds up from block weights, not seconds, and each checkpoint raises
 		// the next interval by 0.4.
 		if (checkpointTimer>=checkpointInterval) {
 
 				checkpointTimer = 0;
-				float yPos = tempY;
+				float yPos = lastPosY;
 				// Placed higher only on a flat run; on a half slope it stays at the block's
 				// height.
 				if (halfUp || halfDown) {} else {
