@@ -7,11 +7,11 @@ private const float flipMinAngle = 80f;
 
 private Transform transform;
 private Rigidbody2D rigidbody2D;
-private AudioSource audioso;
+private AudioSource audioSource;
 public WheelJoint2D motorJoint;
 
 private Tire tireComponent;
-private Rigidbody2D [] allComponents;
+private Rigidbody2D [] allBodies;
 
 	private float flipTimer = 0f;
 	private bool flipped = false;
@@ -26,8 +26,8 @@ private Rigidbody2D [] allComponents;
 void Awake() {
 	transform = GetComponent<Transform>();
 	rigidbody2D = GetComponent<Rigidbody2D>();
-	allComponents = transform.gameObject.GetComponentsInChildren<Rigidbody2D>();
-	audioso = GetComponent<AudioSource>();
+	allBodies = transform.gameObject.GetComponentsInChildren<Rigidbody2D>();
+	audioSource = GetComponent<AudioSource>();
 	tireComponent = GetComponent<Tire>();
 
 }
@@ -43,24 +43,22 @@ public void PlayerUpdate() {
 
 
 public void PlayerFixedUpdate() {
-	float htmp = rigidbody2D.velocity.sqrMagnitude;
+	float sqrSpeed = rigidbody2D.velocity.sqrMagnitude;
 
 
-	float pitch1 = htmp/7f;
-	float pitch2 = 3f*Pedal.value;
+	float speedPitch = sqrSpeed/7f;
+	float pedalPitch = 3f*Pedal.value;
 	// Pitch is floored at 1 before scaling, so it never drops below 0.5. Example: squared speed 14
 	// gives 2, and pedal 0.5 gives 1.5, so the pitch is 3.5 * 0.5 = 1.75.
-	audioso.pitch = Mathf.Max(1f,pitch1 + pitch2) * pitchLevel;
-
-	float velo = rigidbody2D.velocity.sqrMagnitude;
+	audioSource.pitch = Mathf.Max(1f,speedPitch + pedalPitch) * pitchLevel;
 
 	// Any leftward motion forces a fixed backward spin of -30, overriding the damping branches.
 	if(rigidbody2D.velocity.x < 0f) {
 		rigidbody2D.angularVelocity = -30f;
-	} else if(rigidbody2D.angularVelocity > 10f && velo < 9f) {
+	} else if(rigidbody2D.angularVelocity > 10f && sqrSpeed < 9f) {
 		
 		// Squared speeds 0 to 10 map to 0 to 1 on the curve. For example, 4 gives 0.4.
-		float t = Mathf.Min(velo*0.1f,1f);
+		float t = Mathf.Min(sqrSpeed*0.1f,1f);
 
 		float avel = angVeloCurve.Evaluate(t);
 
@@ -130,9 +128,9 @@ void CarReset(){
 
 		// GetComponentsInChildren includes this body, so the root is zeroed here and given its
 		// push afterwards.
-		foreach(Rigidbody2D ccomponent in allComponents) {
-			ccomponent.velocity = Vector3.zero;
-			ccomponent.angularVelocity = 0;
+		foreach(Rigidbody2D body in allBodies) {
+			body.velocity = Vector3.zero;
+			body.angularVelocity = 0;
 		}
 
 		Vector2 newVelo = new Vector2(2f,0f);
