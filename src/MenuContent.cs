@@ -5,7 +5,7 @@ public class MenuContent : MonoBehaviour {
 	public Transform[] buttons;
 
 	void Start () {
-		int sloti = 0;
+		int slotIndex = 0;
 		for (int i = 0; i < buttons.Length; i++) {
 			Transform button = buttons[i];
 			// Buttons tagged Android are removed and take no slot, so the rest fill slots without
@@ -15,9 +15,9 @@ public class MenuContent : MonoBehaviour {
 				continue;
 			}
 			// Needs at least as many slots as buttons that are kept.
-			button.SetParent(slots[sloti], true);
+			button.SetParent(slots[slotIndex], true);
 			button.localPosition = Vector3.zero;
-			sloti++;
+			slotIndex++;
 		}
 	}
 }

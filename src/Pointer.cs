@@ -12,10 +12,10 @@ public class Pointer : MonoBehaviour {
 	
 	void Update () {
 		Quaternion tempRotation = _transform.localRotation;
-		Vector3 rotationVecor = tempRotation.eulerAngles;
+		Vector3 rotationVector = tempRotation.eulerAngles;
 		// Pedal 0 to 1 turns the pointer 0 to 45 degrees.
-		rotationVecor.z = Mathf.Lerp(0,45f,Pedal.value);
-		tempRotation.eulerAngles = rotationVecor;
+		rotationVector.z = Mathf.Lerp(0,45f,Pedal.value);
+		tempRotation.eulerAngles = rotationVector;
 		_transform.localRotation = tempRotation;
 	}
 }

@@ -40,7 +40,6 @@ public class Tire : MonoBehaviour {
 		}
 	}
 	private float DoNewMotorspeed(float acceleration) {
-		float speed = Mathf.Lerp(0, maxMotorSpeed, acceleration);
-		return speed;
+		return Mathf.Lerp(0, maxMotorSpeed, acceleration);
 	}
 }
